@@ -1,0 +1,5 @@
+public enum BGMType {
+    Main,
+    Field,
+    Fever
+}

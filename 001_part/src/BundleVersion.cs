@@ -1,0 +1,3 @@
+public static class BundleVersion {
+    public static readonly string bundleVersion = "1.0.0";
+}

@@ -1,0 +1,4 @@
+public static class DebugGUI {
+    public class Control {
+    }
+}

@@ -1,0 +1,3 @@
+public interface ICharacterAI {
+    StateManager stateManager { get; }
+}

@@ -1,0 +1,3 @@
+public interface IEvolutionRequirementsView {
+    void Show(CharacterMetadata character);
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Swing : MonoBehaviour {
+    public static readonly ComponentFinderWithTag<Swing> finder = new ComponentFinderWithTag<Swing>("Swing");
+
+    public Transform floorPoint;
+}
