@@ -144,11 +144,11 @@ public class RuleTests : GameTest
             {
                 AdControllerRequest.Create("nyanko", type, "1.0.0", result => results[type] = result);
             }
-            FrameLoop.Frame();
+            FrameLoop.Run(2 * FrameLoop.FrameTime);
         }
         Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + FreePort());
         AdControllerRequest.Create("nyanko", "one", "1.0.0", result => results["refused"] = result);
-        FrameLoop.Frame();
+        FrameLoop.Run(2 * FrameLoop.FrameTime);
         Assert.Equal(AdControllerRequest.Result.True, results["one"]);
         Assert.Equal(AdControllerRequest.Result.False, results["yes"]);
         Assert.Equal(AdControllerRequest.Result.False, results["empty"]);

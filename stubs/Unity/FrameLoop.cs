@@ -52,12 +52,13 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.Advance(FrameTime);
+            var running = _coroutines.ToArray();
             StartPending();
             foreach (var b in Live())
             {
                 Call(b, "Update");
             }
-            foreach (var c in _coroutines.ToArray())
+            foreach (var c in running)
             {
                 Step(c.Key, c.Value);
             }
@@ -125,7 +126,7 @@ namespace UnityEngine
             {
                 foreach (var b in pending)
                 {
-                    if (b.started)
+                    if (!b || !b.enabled || !b.gameObject.activeInHierarchy)
                     {
                         continue;
                     }
