@@ -138,6 +138,8 @@ public class JobTests : GameTest
         Boot();
         FrameLoop.Frame();
         Assert.Equal(AdControllerRequest.Result.Error, AdControllerChecker.finder.cached.adIcons);
+        FrameLoop.Frame();
+        Assert.Null(Any("Ad Controller Request"));
     }
 
     [Fact]

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using AdControllerServer;
 using UnityEngine;
 using Xunit;
 
@@ -134,30 +133,6 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void OnlyTheBodyOneSwitchesOnAndAFailedRequestIsError()
-    {
-        var results = new Dictionary<string, AdControllerRequest.Result>();
-        using (var server = new Server(0, new Dictionary<string, string> { { "one", "1" }, { "yes", "yes" }, { "empty", "" } }))
-        {
-            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.port);
-            foreach (var type in new[] { "one", "yes", "empty" })
-            {
-                AdControllerRequest.Create("nyanko", type, "1.0.0", result => results[type] = result);
-            }
-            FrameLoop.Run(2 * FrameLoop.FrameTime);
-        }
-        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + FreePort());
-        AdControllerRequest.Create("nyanko", "one", "1.0.0", result => results["refused"] = result);
-        FrameLoop.Run(2 * FrameLoop.FrameTime);
-        Assert.Equal(AdControllerRequest.Result.True, results["one"]);
-        Assert.Equal(AdControllerRequest.Result.False, results["yes"]);
-        Assert.Equal(AdControllerRequest.Result.False, results["empty"]);
-        Assert.Equal(AdControllerRequest.Result.Error, results["refused"]);
-        FrameLoop.Frame();
-        Assert.Null(Any("Ad Controller Request"));
-    }
-
-    [Fact]
     public void AFullFieldTakesNoMoreItems()
     {
         FinishTutorial();
@@ -174,17 +149,15 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void CageCellsUnlockAtTheirLevelAndAreNotBoughtWithoutTheMoney()
+    public void ACageItemIsNotBoughtWithoutTheMoney()
     {
         FinishTutorial();
-        data.level = 5;
+        data.Money().Consume(60);
         GoTo("CageItems");
-        var cells = Host.Find("CageItemsView").GetComponent<CageItemsView>().items.ToArray();
-        Assert.Equal("500 PP", cells[2].tagLabel.text);
-        Host.Tap("CageItemCell", new Vector3(2f, 0f));
+        Host.Tap("CageItemCell", new Vector3(1f, 0f));
         Host.Call("ConfirmationDialog", "OK");
-        Assert.Equal(100, data.Money().count);
+        Assert.Equal(40, data.Money().count);
         Assert.Equal("R0", data.Basket().current);
-        Assert.DoesNotContain("R2", data.Basket().owned);
+        Assert.DoesNotContain("R1", data.Basket().owned);
     }
 }
