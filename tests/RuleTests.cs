@@ -28,6 +28,7 @@ public class RuleTests : GameTest
     [Fact]
     public void SchedulerSkipsEventsCancelledByACallbackThatRunsBeforeThem()
     {
+        Boot();
         var scheduler = new GameObject("Scheduler").AddComponent<EventScheduler>();
         var ran = new List<string>();
         EventScheduler.Event second = null;
@@ -46,6 +47,7 @@ public class RuleTests : GameTest
     [Fact]
     public void StateManagerExitsTheOldStateSwapsEntersTheNewThenReports()
     {
+        Boot();
         var go = new GameObject("States");
         go.SetActive(false);
         foreach (var name in new[] { "A", "B" })
