@@ -1,15 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// Counts down on Time.time; it keeps running at zero.
+/// Counts down on Time.time from StartNew; it keeps running at zero.
 /// </summary>
 public class CountDownTimer {
     float _startedAt;
     float _maxTime;
-    bool _running;
 
     public static CountDownTimer StartNew(float seconds) {
-        return new CountDownTimer { _startedAt = Time.time, _maxTime = seconds, _running = true };
+        return new CountDownTimer { _startedAt = Time.time, _maxTime = seconds };
     }
 
     public float maxTime {
@@ -21,7 +20,7 @@ public class CountDownTimer {
     }
 
     public bool isRunning {
-        get { return _running; }
+        get { return true; }
     }
 
     public bool isZero {

@@ -203,7 +203,10 @@ namespace UnityEngine
             }
         }
 
-        internal static int Send(GameObject go, string name, object arg)
+        /// <summary>
+        /// Sends a message to every component of the object, as SendMessage does; the count of receivers.
+        /// </summary>
+        public static int SendMessage(GameObject go, string name, object arg = null)
         {
             int received = 0;
             foreach (var c in go.components.ToArray())
@@ -215,14 +218,6 @@ namespace UnityEngine
                 }
             }
             return received;
-        }
-
-        /// <summary>
-        /// Sends a message to every component of the object, as SendMessage does; the count of receivers.
-        /// </summary>
-        public static int SendMessage(GameObject go, string name, object arg = null)
-        {
-            return Send(go, name, arg);
         }
 
         /// <summary>

@@ -159,12 +159,12 @@ namespace UnityEngine
 
         public void SendMessage(string methodName)
         {
-            FrameLoop.Send(this, methodName, null);
+            FrameLoop.SendMessage(this, methodName);
         }
 
         public void SendMessage(string methodName, object value)
         {
-            FrameLoop.Send(this, methodName, value);
+            FrameLoop.SendMessage(this, methodName, value);
         }
 
         public static GameObject FindGameObjectWithTag(string tag)
