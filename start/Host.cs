@@ -1,4 +1,4 @@
-// The host's part: the typed commands that drive the scene, one a line, a frame after each.
+// The host's part: the typed commands that drive the scene, one a line.
 using System;
 using System.Globalization;
 using System.IO;

@@ -65,17 +65,9 @@ public static class Localization
 
 public class UILocalize : MonoBehaviour
 {
-    [SerializeField]
-    string _key;
-
     public string key
     {
-        get { return _key; }
-        set
-        {
-            _key = value;
-            GetComponent<UILabel>().text = Localization.Get(value);
-        }
+        set { GetComponent<UILabel>().text = Localization.Get(value); }
     }
 }
 

@@ -93,10 +93,12 @@ public class RuleTests : GameTest
         states.ChangeState("Eat");
         FrameLoop.Run(2.1f);
         Assert.Equal(4, data.Wool().count);
+        Assert.Equal(10, data.exp);
+        data.Basket().current = "R1";
         data.Wool().Acquire(447);
         states.ChangeState("Eat");
         FrameLoop.Run(2.1f);
-        Assert.Equal(441, data.Wool().count);
+        Assert.Equal(444, data.Wool().count);
         Assert.Equal(2, data.level);
     }
 

@@ -40,7 +40,7 @@ public class ConfirmationDialog : MonoBehaviour {
     }
 
     void Awake() {
-        _label = GetComponent<UILabel>() ?? gameObject.AddComponent<UILabel>();
+        _label = GetComponent<UILabel>() ? GetComponent<UILabel>() : gameObject.AddComponent<UILabel>();
     }
 }
 
@@ -53,7 +53,7 @@ public class MessageDialog : MonoBehaviour {
     }
 
     void Awake() {
-        _label = GetComponent<UILabel>() ?? gameObject.AddComponent<UILabel>();
+        _label = GetComponent<UILabel>() ? GetComponent<UILabel>() : gameObject.AddComponent<UILabel>();
     }
 }
 
@@ -96,7 +96,7 @@ public class LoginBonusDialog : MonoBehaviour {
     public UILabel message;
 
     void Awake() {
-        message = GetComponent<UILabel>() ?? gameObject.AddComponent<UILabel>();
+        message = GetComponent<UILabel>() ? GetComponent<UILabel>() : gameObject.AddComponent<UILabel>();
     }
 }
 
@@ -111,7 +111,7 @@ public class TutorialDialog : MonoBehaviour {
         if (!GetComponent<UILabel>()) {
             gameObject.AddComponent<UILabel>();
         }
-        message = GetComponent<UILocalize>() ?? gameObject.AddComponent<UILocalize>();
+        message = GetComponent<UILocalize>() ? GetComponent<UILocalize>() : gameObject.AddComponent<UILocalize>();
     }
 }
 

@@ -40,10 +40,10 @@ public class DialogManager : MonoBehaviour {
     T Open<T>(GameObject go) where T : Component {
         go.name = typeof(T).Name;
         go.transform.parent = transform;
-        var dialog = go.GetComponent<Dialog>() ?? go.AddComponent<Dialog>();
+        var dialog = go.GetComponent<Dialog>() ? go.GetComponent<Dialog>() : go.AddComponent<Dialog>();
         dialog.closed += (sender, e) => _open.Remove(dialog);
         _open.Add(dialog);
-        return go.GetComponent<T>() ?? go.AddComponent<T>();
+        return go.GetComponent<T>() ? go.GetComponent<T>() : go.AddComponent<T>();
     }
 
     void Update() {

@@ -12,19 +12,17 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static int frameCount { get; private set; }
-        public static float timeScale { get; set; } = 1f;
 
         internal static void Reset()
         {
             time = deltaTime = 0f;
             frameCount = 0;
-            timeScale = 1f;
         }
 
         internal static void Advance(float seconds)
         {
             frameCount++;
-            deltaTime = seconds * timeScale;
+            deltaTime = seconds;
             time += deltaTime;
         }
     }
@@ -45,8 +43,7 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         LinuxPlayer,
-        IPhonePlayer,
-        Android
+        IPhonePlayer
     }
 
     public enum SystemLanguage
@@ -176,12 +173,11 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
 
         public override Bounds bounds
         {
-            get { return new Bounds(transform.position + center, size); }
+            get { return new Bounds(transform.position, size); }
         }
     }
 

@@ -21,7 +21,7 @@ namespace UnityEngine
         /// <summary>
         /// Destroys everything, clears the clock and points persistentDataPath (and so PlayerPrefs) at dataPath.
         /// </summary>
-        public static void Reset(string dataPath = null, int seed = 0)
+        public static void Reset(string dataPath = null)
         {
             foreach (var go in objects)
             {
@@ -32,7 +32,7 @@ namespace UnityEngine
             _destroys.Clear();
             _coroutines.Clear();
             Time.Reset();
-            Random.Reset(seed);
+            Random.Reset();
             Resources.Reset();
             Application.persistentDataPath = dataPath ?? Application.defaultDataPath;
             PlayerPrefs.Reset();
@@ -366,16 +366,9 @@ namespace UnityEngine
                 root.SetActive(true);
                 return root;
             }
-            if (original is Component c)
-            {
-                var root = (GameObject)Clone(c.gameObject);
-                int index = c.gameObject.components.IndexOf(c);
-                return root.components[index];
-            }
-            var copy = (Object)Activator.CreateInstance(original.GetType(), true);
-            CopyFields(original, copy, new Dictionary<Object, Object>());
-            copy.name = original.name;
-            return copy;
+            var c = (Component)original;
+            var clone = (GameObject)Clone(c.gameObject);
+            return clone.components[c.gameObject.components.IndexOf(c)];
         }
 
         static GameObject CloneTree(GameObject original, Dictionary<Object, Object> map, Transform parent = null)

@@ -186,9 +186,9 @@ namespace UnityEngine
     {
         static System.Random _random = new System.Random(0);
 
-        internal static void Reset(int seed)
+        internal static void Reset()
         {
-            _random = new System.Random(seed);
+            _random = new System.Random(0);
         }
 
         public static int Range(int min, int max)
