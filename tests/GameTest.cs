@@ -71,9 +71,9 @@ public abstract class GameTest : IDisposable
         FrameLoop.Frame();
     }
 
-    protected static void RunUntil(Func<bool> condition)
+    protected static void RunUntil(Func<bool> condition, float seconds = 10f)
     {
-        for (int frame = 0; frame < 300 && !condition(); frame++)
+        for (int frame = 0; frame < seconds / FrameLoop.FrameTime && !condition(); frame++)
         {
             FrameLoop.Frame();
         }

@@ -207,6 +207,39 @@ public class JobTests : GameTest
     }
 
     [Fact]
+    public void IdleCatSwingsUntilTheAreaIsTappedAndGetsEntangledInTheBasketsYarn()
+    {
+        FinishTutorial();
+        var cat = Character.finder.cached;
+        var states = cat.ai.stateManager;
+        var visited = new List<string>();
+        states.stateChanged += (sender, e) => visited.Add(e.to);
+        Assert.Equal("Normal_Idle1_1", cat.animator.spriteAnimator.Sprite.spriteName);
+
+        RunUntil(() => states.currentStateName == "Swing", 60f);
+        Assert.Equal(new[] { "GoSwing", "Swing" }, visited.Skip(visited.Count - 2));
+        Assert.Equal(1, cat.GetComponent<CharacterFloorLocation>().current);
+        FrameLoop.Run(0.2f);
+        Assert.Null(Any("Swing Sound"));
+        FrameLoop.Run(0.15f);
+        Assert.NotNull(Any("Swing Sound"));
+        Assert.StartsWith("Normal_Swing_", cat.animator.spriteAnimator.Sprite.spriteName);
+        FrameLoop.Run(10f);
+        Assert.Equal("Swing", states.currentStateName);
+
+        Host.Tap("MovableArea", new Vector3(0.5f, 0f));
+        RunUntil(() => states.currentStateName != "Jump");
+        Assert.Equal("Idle", states.currentStateName);
+        Assert.Equal(0, cat.GetComponent<CharacterFloorLocation>().current);
+
+        RunUntil(() => states.currentStateName == "Entangled", 60f);
+        Assert.Equal("R0", Host.Find("Yarn").GetComponent<UISprite>().spriteName);
+        FrameLoop.Run(2.1f);
+        Assert.Equal("Idle", states.currentStateName);
+        Assert.Throws<ArgumentException>(() => Host.Find("Yarn"));
+    }
+
+    [Fact]
     public void CatEatsFromTheBasketLevelsUpAndEvolves()
     {
         FinishTutorial();

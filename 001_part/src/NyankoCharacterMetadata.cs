@@ -5,4 +5,12 @@ public class NyankoCharacterMetadata : CharacterMetadata {
     public override bool CanEvolve(EvolutionRequirements requirements) {
         return requirements.level >= evolutionLevel;
     }
+
+    public override bool IsLoopAnimation(string type) {
+        return type == "Idle" || type == "Walk" || type == "Swing";
+    }
+
+    public override bool isDoubleAnimation(string type) {
+        return type == "Swing";
+    }
 }
