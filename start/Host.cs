@@ -103,20 +103,26 @@ public static class Host
     }
 
     /// <summary>
-    /// Press, release and click, as NGUI sends them to the object under a tap; an object whose collider is off gets none.
+    /// Press, release and click, as NGUI sends them to the object whose enabled collider, on the named object or an
+    /// active child of it, is under the tap; where a lock or the point keeps it off all of them, it says why.
     /// </summary>
     public static void Tap(string name, Vector3? point = null)
     {
         var go = Find(name, point);
-        var collider = go.GetComponent<Collider>();
-        if (collider != null && !collider.enabled)
+        var collider = go.GetComponentsInChildren<Collider>().FirstOrDefault(c => c.enabled);
+        if (collider == null)
         {
-            return;
+            var states = go.GetComponent<StateManager>();
+            throw new ArgumentException(name + (states ? " is " + states.currentStateName : " takes no taps"));
         }
-        UICamera.lastWorldPosition = point ?? go.transform.position;
-        FrameLoop.SendMessage(go, "OnPress", true);
-        FrameLoop.SendMessage(go, "OnPress", false);
-        FrameLoop.SendMessage(go, "OnClick");
+        if (point.HasValue && !collider.bounds.Contains(point.Value))
+        {
+            throw new ArgumentException(string.Format("{0} {1} is outside {2}", point.Value.x, point.Value.y, name));
+        }
+        UICamera.lastWorldPosition = point ?? collider.transform.position;
+        FrameLoop.SendMessage(collider.gameObject, "OnPress", true);
+        FrameLoop.SendMessage(collider.gameObject, "OnPress", false);
+        FrameLoop.SendMessage(collider.gameObject, "OnClick");
     }
 
     public static void Call(string name, string method, string arg = null)
@@ -128,7 +134,8 @@ public static class Host
     }
 
     /// <summary>
-    /// The plain text view: the screen, the open dialog, the active labels' text and the active sprites' names.
+    /// The plain text view: the screen, the open dialog, the language, the music, the active labels' text and the active
+    /// sprites' names.
     /// </summary>
     public static string Show()
     {
@@ -136,6 +143,9 @@ public static class Host
         text.AppendFormat("screen: {0}\n", ScreenManager.finder.cached.stateManager.currentStateName);
         var dialog = DialogManager.finder.cached.current;
         text.AppendFormat("dialog: {0}\n", dialog ? dialog.name : "none");
+        text.AppendFormat("language: {0}\n", Localization.language);
+        var bgm = BGMManager.finder.cached.GetComponentsInChildren<AudioSource>().FirstOrDefault(a => a.isPlaying);
+        text.AppendFormat("bgm: {0}\n", bgm ? bgm.name : "none");
         foreach (var go in FrameLoop.AllObjects().Where(g => g.activeInHierarchy))
         {
             var label = go.GetComponent<UILabel>();

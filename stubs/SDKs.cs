@@ -57,28 +57,26 @@ public static class TapjoyPlugin
     }
 }
 
+/// <summary>
+/// Draws its icon as the UISprite on its own object.
+/// </summary>
 public class NendAdIcon : MonoBehaviour
 {
-    public bool visible = true;
-
     public void Show()
     {
-        visible = true;
+        GetComponent<UISprite>().enabled = true;
     }
 
     public void Hide()
     {
-        visible = false;
+        GetComponent<UISprite>().enabled = false;
     }
 }
 
 public static class APUnityPluginUtility
 {
-    public static bool initialized;
-
     public static void AMoAdSDKInit()
     {
-        initialized = true;
     }
 }
 
@@ -183,7 +181,6 @@ static class StandIns
         UICamera.lastWorldPosition = Vector3.zero;
         Localization.language = null;
         TapjoyPlugin.Reset();
-        APUnityPluginUtility.initialized = false;
         LightGameNotificationScheduler.pending.Clear();
     }
 }

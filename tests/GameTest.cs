@@ -65,6 +65,12 @@ public abstract class GameTest : IDisposable
         FrameLoop.Frame();
     }
 
+    protected static void Tap(string name)
+    {
+        Host.Tap(name);
+        FrameLoop.Frame();
+    }
+
     protected static void Press(string name, bool pressed)
     {
         FrameLoop.SendMessage(Host.Find(name), "OnPress", pressed);

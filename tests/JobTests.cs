@@ -34,7 +34,7 @@ public class JobTests : GameTest
         {
             CultureInfo.CurrentCulture = new CultureInfo("ja-JP");
             Boot();
-            Assert.Equal("Japanese", Localization.language);
+            Assert.Contains("language: Japanese", Host.Show());
             var go = new GameObject("Localization");
             go.SetActive(false);
             go.AddComponent<AppLocalization>().forcedLanguage = "Korean";
@@ -53,8 +53,9 @@ public class JobTests : GameTest
         Boot();
         GoTo("Field");
         Assert.Equal(new[] { "Field" }, Host.Find("BGMManager").GetComponentsInChildren<AudioSource>().Where(a => a.isPlaying).Select(a => a.name));
+        Assert.Contains("bgm: Field", Host.Show());
         BGMManager.finder.cached.SetBGMEnabled(false);
-        Assert.DoesNotContain(Host.Find("BGMManager").GetComponentsInChildren<AudioSource>(), a => a.isPlaying);
+        Assert.Contains("bgm: none", Host.Show());
         Assert.Equal(0f, AudioListener.volume);
         Boot();
         Assert.Equal(0f, AudioListener.volume);
@@ -123,7 +124,12 @@ public class JobTests : GameTest
             Assert.Equal(AdControllerRequest.Result.False, AdControllerChecker.finder.cached.lineStore);
             GoTo("Field");
             GoTo("Home");
-            Assert.True(Host.Find("AdIcons").activeSelf);
+            var icon = Host.Find("AdIcons").GetComponent<UISprite>();
+            Assert.Equal("ConfirmationDialog", dialog.name);
+            Assert.False(icon.enabled);
+            dialog.Close();
+            FrameLoop.Frame();
+            Assert.True(icon.enabled);
         }
         using (var server = new Server(0, new Dictionary<string, string>()))
         {
@@ -198,6 +204,8 @@ public class JobTests : GameTest
         Press("Character", true);
         Assert.Equal("Squash", cat.ai.stateManager.currentStateName);
         Press("Character", false);
+        Assert.Equal("Touched", cat.ai.stateManager.currentStateName);
+        Assert.Throws<ArgumentException>(() => Host.Tap("MovableArea", new Vector3(3f, 0f)));
         Assert.Equal("Touched", cat.ai.stateManager.currentStateName);
         Host.Tap("MovableArea", new Vector3(0.5f, 0.2f));
         Assert.Equal("Walk", cat.ai.stateManager.currentStateName);
@@ -421,8 +429,11 @@ public class JobTests : GameTest
         Assert.Equal(100, data.Money().count);
         Assert.Equal("TUTORIAL_GO_TO_FIELD", Label("TutorialDialog"));
         Assert.True(TutorialArrow.finder.cached.sprite.enabled);
+        Assert.Contains("ShopButton Lock [lock]", Host.Show());
+        Assert.Throws<ArgumentException>(() => Host.Tap("ShopButton"));
+        Assert.Equal("Home", screen);
 
-        GoTo("Field");
+        Tap("FieldButton");
         Assert.Equal("HarvestWool", tutorial.currentStateName);
         Assert.Equal("Locked", Host.Find("FieldBackButton").GetComponent<StateManager>().currentStateName);
         data.Wool().Acquire(15);
@@ -430,7 +441,7 @@ public class JobTests : GameTest
         Assert.Equal("Fever", tutorial.currentStateName);
         Assert.Equal(1, data.Booster().count);
 
-        Host.Call("BoostItemButton", "OnFlowerFoodPressed");
+        Host.Tap("BoostItemButton");
         Host.Call("ConfirmationDialog", "OK");
         FrameLoop.Run(16f);
         Assert.Equal("GoBackToHome", tutorial.currentStateName);
@@ -441,18 +452,21 @@ public class JobTests : GameTest
         Assert.Equal("GoBackToHome", tutorial.currentStateName);
         Assert.Equal("Field", screen);
         FrameLoop.Frame();
-        Assert.Equal("Locked", Host.Find("FieldBackButton").GetComponent<StateManager>().currentStateName);
+        Assert.Throws<ArgumentException>(() => Host.Tap("FieldBackButton"));
+        Assert.Equal("Field", screen);
         data.Wool().Acquire(15);
         FrameLoop.Frame();
-        Host.Call("FieldBackButton", "BackToCage");
+        Tap("FieldBackButton");
         Assert.Equal("PlaceCageItem", tutorial.currentStateName);
         Assert.Equal(40, data.progress);
 
-        GoTo("Shop");
-        GoTo("CageItems");
+        Tap("ShopButton");
+        Tap("CageItemsButton");
         Host.Tap("CageItemCell", new Vector3(1f, 0f));
         Host.Call("ConfirmationDialog", "OK");
-        GoTo("Home");
+        Tap("CageItemsBackButton");
+        Tap("ShopBackButton");
+        Assert.Equal("Home", screen);
         Assert.Equal("PlaceCageItem", tutorial.currentStateName);
         Host.Call("TutorialDialog", "Close");
         FrameLoop.Frame();

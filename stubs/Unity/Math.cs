@@ -123,6 +123,11 @@ namespace UnityEngine
         public Vector3 min { get { return center - size * 0.5f; } }
         public Vector3 max { get { return center + size * 0.5f; } }
 
+        public bool Contains(Vector3 point)
+        {
+            return point.x >= min.x && point.x <= max.x && point.y >= min.y && point.y <= max.y && point.z >= min.z && point.z <= max.z;
+        }
+
         public void Expand(Vector3 amount)
         {
             size += amount;
