@@ -295,27 +295,28 @@ public class JobTests : GameTest
     {
         Boot();
         GoTo("CharacterCollection");
-        var view = Host.Find("CharacterCollectionView").GetComponent<CharacterCollectionView>();
         Assert.False(Any("PreviousButton").activeSelf);
         Assert.True(Host.Find("NextButton").activeSelf);
         Assert.Equal(new[] { "Hamster_Normal_SHORT_NAME", "COLLECTION_LOCKED_NAME" }, Labels("Name"));
 
-        view.NextPressed();
+        Tap("NextButton");
         Assert.Equal(new[] { "COLLECTION_LOCKED_NAME" }, Labels("Name"));
         Assert.True(Host.Find("PreviousButton").activeSelf);
         Assert.False(Any("NextButton").activeSelf);
-        view.PreviousPressed();
+        Tap("PreviousButton");
         Assert.Equal(new[] { "Hamster_Normal_SHORT_NAME", "COLLECTION_LOCKED_NAME" }, Labels("Name"));
 
         Host.Tap("CollectionItem");
         Assert.Equal("CharacterDetail", screen);
         Assert.Equal("Hamster_Normal_FULL_NAME", Label("Name"));
         Assert.Equal("Lv. 1", Label("Evolution Requirements View"));
-        ScreenManager.finder.cached.GoToLastView();
+        Tap("CharacterDetailBackButton");
         Assert.Equal("CharacterCollection", screen);
+        Assert.Equal(new[] { "Hamster_Normal_SHORT_NAME", "COLLECTION_LOCKED_NAME" }, Labels("Name"));
 
-        Host.Find("CharacterCollectionView").GetComponent<CharacterCollectionView>().NextPressed();
-        GoTo("Home");
+        Tap("NextButton");
+        Tap("CharacterCollectionBackButton");
+        Assert.Equal("Home", screen);
         GoTo("CharacterCollection");
         Assert.Equal(new[] { "Hamster_Normal_SHORT_NAME", "COLLECTION_LOCKED_NAME" }, Labels("Name"));
     }
