@@ -83,7 +83,7 @@ public class JobTests : GameTest
 
         data.lastUpdatedAt = DateTime.UtcNow.AddDays(-2);
         Assert.True(manager.CheckLoginBonus());
-        Assert.Equal(0, data.continuousLoginDays);
+        Assert.Equal(1, data.continuousLoginDays);
         Assert.Equal(3, data.totalLoginDays);
     }
 
@@ -224,6 +224,12 @@ public class JobTests : GameTest
         states.stateChanged += (sender, e) => visited.Add(e.to);
         Assert.Equal("Normal_Idle1_1", cat.animator.spriteAnimator.Sprite.spriteName);
 
+        RunUntil(() => states.currentStateName == "GoSwing", 60f);
+        Assert.True(Any("Walk Sound").activeSelf);
+        Host.Tap("MovableArea", new Vector3(0.5f, 0f));
+        FrameLoop.Frame();
+        Assert.Equal("Walk", states.currentStateName);
+        Assert.False(Any("Walk Sound").activeSelf);
         RunUntil(() => states.currentStateName == "Swing", 60f);
         Assert.Equal(new[] { "GoSwing", "Swing" }, visited.Skip(visited.Count - 2));
         Assert.Equal(1, cat.GetComponent<CharacterFloorLocation>().current);

@@ -77,6 +77,7 @@ public class CageItemsViewItem : MonoBehaviour
 			tagLabel.text = string.Format("{0:N0} PP", _metadata.price);
 			lockedSprite.enabled = false;
 			checkedSprite.enabled = false;
+			_thumbnails.current.GetComponent<UISprite>().color = Color.white;
 		}
 		else if (state == State.Locked)
 		{

@@ -52,6 +52,11 @@ public class CharacterGoSwingState : MonoBehaviour, IState
         {
             _jump.Abort();
         }
+
+        if (_sound != null)
+        {
+            Destroy(_sound);
+        }
     }
 
     Vector3 NearestJumpPoint()

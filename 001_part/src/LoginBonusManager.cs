@@ -62,9 +62,14 @@ public class LoginBonusManager : MonoBehaviour {
       });
     }
 
-    // A first login or a login exactly one shifted day later extends the streak; a second login on
-    // the same shifted day leaves it unchanged.
-    if ( loginBonusData.lastUpdatedAt == null || deltaDays == 1 ) {
+    if ( deltaDays >= 2 ) {
+      // Reset continuous login day
+      loginBonusData.continuousLoginDays = 0;
+    }
+
+    // A first login or a login one or more shifted days later extends the streak, which a gap of two
+    // or more days has started again; a second login on the same shifted day leaves it unchanged.
+    if ( loginBonusData.lastUpdatedAt == null || deltaDays >= 1 ) {
       // Continuous login bonus
       loginBonusData.continuousLoginDays++;
       var continuousBonus = loginBonusSettings.GetConsecutiveBonus(loginBonusData.continuousLoginDays);
@@ -76,10 +81,6 @@ public class LoginBonusManager : MonoBehaviour {
           dialog.message.text = msg;
         });
       }
-    }
-    else if ( deltaDays >= 2 ) {
-      // Reset continuous login day
-      loginBonusData.continuousLoginDays = 0;
     }
     
     // Cumulative login bonus
