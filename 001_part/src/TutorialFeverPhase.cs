@@ -52,14 +52,14 @@ public class TutorialFeverPhase : MonoBehaviour, IState, ITutorialPhase
 			screenManager.GoTo("Field");
 		}
 		// Grants one booster if none are left, so the step can always be completed.
-		CountableItem countableItem = countableItemsData.Booster();
-		if (countableItem.count <= 0)
+		CountableItem boosters = countableItemsData.Booster();
+		if (boosters.count <= 0)
 		{
-			countableItem.Acquire(1);
+			boosters.Acquire(1);
 		}
 		// Baseline for Update: the arrow points at the food button only while the count has not
 		// dropped below this.
-		_initialBoosters = countableItem.count;
+		_initialBoosters = boosters.count;
 		_backButton.cached.Lock();
 		// Unsubscribed both in OnFeverFinished and OnExit; the -= in OnExit is harmless when
 		// already removed.
@@ -73,16 +73,16 @@ public class TutorialFeverPhase : MonoBehaviour, IState, ITutorialPhase
 		// Cached() rather than cached, and null checks, because OnExit may run while these objects
 		// are gone.
 		FeverManager feverManager = FeverManager.finder.Cached();
-		if ((bool)feverManager)
+		if (feverManager)
 		{
 			feverManager.feverFinished -= OnFeverFinished;
 		}
 		FieldBackButton fieldBackButton = _backButton.Cached();
-		if ((bool)fieldBackButton)
+		if (fieldBackButton)
 		{
 			fieldBackButton.Unlock();
 		}
-		if ((bool)_dialog)
+		if (_dialog)
 		{
 			_dialog.dialog.Close();
 		}
@@ -98,8 +98,8 @@ public class TutorialFeverPhase : MonoBehaviour, IState, ITutorialPhase
 		{
 			// Angle in radians turning at -90 degrees per second, so the arrow circles the field
 			// once every 4 seconds at radius 300.
-			float num = Time.time * -90f * ((float)Math.PI / 180f);
-			tutorialArrow.ShowWithSnap("Field", new Vector3(Mathf.Cos(num) * 300f, Mathf.Sin(num) * 300f));
+			float angle = Time.time * -90f * Mathf.Deg2Rad;
+			tutorialArrow.ShowWithSnap("Field", new Vector3(Mathf.Cos(angle) * 300f, Mathf.Sin(angle) * 300f));
 		}
 		else
 		{

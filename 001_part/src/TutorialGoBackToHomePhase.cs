@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -59,11 +58,11 @@ public class TutorialGoBackToHomePhase : MonoBehaviour, IState, ITutorialPhase
 	{
 		screenManager.stateManager.stateChanged -= OnScreenChanged;
 		FieldBackButton fieldBackButton = _backButton.Cached();
-		if ((bool)fieldBackButton)
+		if (fieldBackButton)
 		{
 			fieldBackButton.Unlock();
 		}
-		if ((bool)_dialog)
+		if (_dialog)
 		{
 			_dialog.dialog.Close();
 		}
@@ -76,8 +75,8 @@ public class TutorialGoBackToHomePhase : MonoBehaviour, IState, ITutorialPhase
 		if (countableItemsData.Wool().count < 30)
 		{
 			_backButton.cached.Lock();
-			float num = Time.time * -90f * ((float)Math.PI / 180f);
-			tutorialArrow.ShowWithSnap("Field", new Vector3(Mathf.Cos(num) * 300f, Mathf.Sin(num) * 300f));
+			float angle = Time.time * -90f * Mathf.Deg2Rad;
+			tutorialArrow.ShowWithSnap("Field", new Vector3(Mathf.Cos(angle) * 300f, Mathf.Sin(angle) * 300f));
 		}
 		else
 		{

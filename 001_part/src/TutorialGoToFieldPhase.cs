@@ -38,11 +38,11 @@ public class TutorialGoToFieldPhase : MonoBehaviour, IState, ITutorialPhase
 		{
 			screenManager.GoTo("Home");
 		}
-		CountableItem countableItem = DataFinder.Cached<ICountableItemsData>().Money();
+		CountableItem money = DataFinder.Cached<ICountableItemsData>().Money();
 		// Tops money up to exactly 100; e.g. 40 coins gains 60, 150 coins is left unchanged.
-		if (countableItem.count < 100)
+		if (money.count < 100)
 		{
-			countableItem.Acquire(100 - countableItem.count);
+			money.Acquire(100 - money.count);
 		}
 		// Saves right after the top-up so the granted coins persist.
 		SaveManager.finder.cached.Save();
@@ -63,7 +63,7 @@ public class TutorialGoToFieldPhase : MonoBehaviour, IState, ITutorialPhase
 		screenManager.stateManager.stateChanged -= OnScreenChanged;
 		TutorialHelper.shopButton.cached.ChangeState("Unlocked");
 		TutorialHelper.collectionButton.cached.ChangeState("Unlocked");
-		if ((bool)_dialog)
+		if (_dialog)
 		{
 			_dialog.dialog.Close();
 		}

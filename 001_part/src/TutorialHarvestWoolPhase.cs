@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -57,7 +56,7 @@ public class TutorialHarvestWoolPhase : MonoBehaviour, IState, ITutorialPhase
 	public void OnExit()
 	{
 		_backButton.cached.Unlock();
-		if ((bool)_dialog)
+		if (_dialog)
 		{
 			_dialog.dialog.Close();
 		}
@@ -69,8 +68,8 @@ public class TutorialHarvestWoolPhase : MonoBehaviour, IState, ITutorialPhase
 		// condition fails.
 		if (screenManager.stateManager.currentStateName == "Field" && countableItemsData.Wool().count < 15)
 		{
-			float num = Time.time * -90f * ((float)Math.PI / 180f);
-			tutorialArrow.ShowWithSnap("Field", new Vector3(Mathf.Cos(num) * 300f, Mathf.Sin(num) * 300f));
+			float angle = Time.time * -90f * Mathf.Deg2Rad;
+			tutorialArrow.ShowWithSnap("Field", new Vector3(Mathf.Cos(angle) * 300f, Mathf.Sin(angle) * 300f));
 		}
 		else
 		{

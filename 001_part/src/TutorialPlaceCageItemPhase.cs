@@ -56,10 +56,10 @@ public class TutorialPlaceCageItemPhase : MonoBehaviour, IState, ITutorialPhase
 			screenManager.GoTo("Home");
 		}
 		// Same top-up to 100 coins as step 10, saved at once, so the purchase can be afforded.
-		CountableItem countableItem = DataFinder.Cached<ICountableItemsData>().Money();
-		if (countableItem.count < 100)
+		CountableItem money = DataFinder.Cached<ICountableItemsData>().Money();
+		if (money.count < 100)
 		{
-			countableItem.Acquire(100 - countableItem.count);
+			money.Acquire(100 - money.count);
 		}
 		SaveManager.finder.cached.Save();
 		TutorialHelper.fieldButton.cached.ChangeState("Locked");
@@ -76,7 +76,7 @@ public class TutorialPlaceCageItemPhase : MonoBehaviour, IState, ITutorialPhase
 		TutorialHelper.collectionButton.cached.ChangeState("Unlocked");
 		// Unlocks the shop button too, although OnEnter never locks it here.
 		TutorialHelper.shopButton.cached.ChangeState("Unlocked");
-		if ((bool)_dialog)
+		if (_dialog)
 		{
 			_dialog.dialog.Close();
 		}
@@ -129,15 +129,15 @@ public class TutorialPlaceCageItemPhase : MonoBehaviour, IState, ITutorialPhase
 		}
 		case "CageItems":
 		{
-			CageItemsView componentInChildren = screenManager.GetState("CageItems").screen.GetComponentInChildren<CageItemsView>();
+			CageItemsView cageItemsView = screenManager.GetState("CageItems").screen.GetComponentInChildren<CageItemsView>();
 			if (cageItemsData.Basket().current != "R1")
 			{
 				// The target item is found by its grid position (x 1, y 0); if it is absent the
 				// arrow is left as it was.
-				CageItemsViewItem cageItemsViewItem = componentInChildren.items.FirstOrDefault((CageItemsViewItem item) => item.x == 1 && item.y == 0);
-				if ((bool)cageItemsViewItem)
+				CageItemsViewItem targetItem = cageItemsView.items.FirstOrDefault(item => item.x == 1 && item.y == 0);
+				if (targetItem)
 				{
-					tutorialArrow.ShowWithSnap(cageItemsViewItem.transform);
+					tutorialArrow.ShowWithSnap(targetItem.transform);
 				}
 			}
 			else
