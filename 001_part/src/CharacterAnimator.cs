@@ -18,20 +18,20 @@ public class CharacterAnimator : MonoBehaviour {
         var anim = character.GetRandomAnimation(animationType);
         RefreshSpriteAnimator(anim);
         bool loop = character.IsLoopAnimation(animationType);
-        bool doble = character.isDoubleAnimation(animationType);
+        bool isDouble = character.isDoubleAnimation(animationType);
         int fps = Mathf.RoundToInt(anim.fps * timeScale);
-        spriteAnimator.PlayAnimation(anim.animationName, loop, doble, fps);
+        spriteAnimator.PlayAnimation(anim.animationName, loop, isDouble, fps);
         return anim;
     }
 
     void RefreshSpriteAnimator(AnimationOnAtlas anim) {
-        string _id = character.id;
+        string characterId = character.id;
         // DEFAULT has no atlases of its own and borrows those of Normal.
-        if (_id == "DEFAULT")
+        if (characterId == "DEFAULT")
         {
-            _id = "Normal";
+            characterId = "Normal";
         }
-        spriteAnimator.Sprite.atlas = CharacterAtlases.LoadAtlas(_id, anim.atlasName);
+        spriteAnimator.Sprite.atlas = CharacterAtlases.LoadAtlas(characterId, anim.atlasName);
         spriteAnimator.SpriteBaseName = anim.baseName;
     }
 
@@ -40,7 +40,7 @@ public class CharacterAnimator : MonoBehaviour {
     void Awake() {
         spriteAnimator.SetEventHandler(delegate(object sender, AnimationEventArgs e) {
             // The sound is played only on the doubled pass of frame 1, not every loop.
-            if (animType == "Swing" && e.Index == 1 && e.IsDouble == true) {
+            if (animType == "Swing" && e.Index == 1 && e.IsDouble) {
                 GameObject obj = (GameObject)Instantiate(Resources.Load("SE/Swing Sound", typeof(GameObject)));
                 // Each sound object is destroyed once its clip length has passed.
                 Destroy(obj, obj.audio.clip.length);

@@ -40,14 +40,14 @@ public class SpriteAnimator : MonoBehaviour {
         _handler = handler;
     }
 
-    public void PlayAnimation(string animationName, bool loop, bool doble, int fps) {
+    public void PlayAnimation(string animationName, bool loop, bool isDouble, int fps) {
         var names = Sprite.atlas == null ? new string[0] : Sprite.atlas.spriteNames;
         _frames = 0;
         while (names.Contains(SpriteBaseName + "_" + (_frames + 1))) {
             _frames++;
         }
         _loop = loop;
-        _double = doble;
+        _double = isDouble;
         _secondPass = false;
         _fps = fps;
         _elapsed = 0f;
