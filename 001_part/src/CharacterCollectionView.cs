@@ -62,9 +62,7 @@ public class CharacterCollectionView : MonoBehaviour
 	{
 		var settings = AppSettingsManager.cachedSettings;
 		// Sorted by number, so page contents stay stable between sessions.
-		_allCharacters = new List<CharacterMetadata>(settings.characters.Values.OrderBy(c => {
-			return c.number;
-		}));
+		_allCharacters = new List<CharacterMetadata>(settings.characters.Values.OrderBy(c => c.number));
 	
 		_items = new CharacterCollectionViewItem[wCount, hCount];
 		for (var i = 0; i < hCount; i++) 

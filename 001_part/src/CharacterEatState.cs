@@ -116,7 +116,7 @@ public class CharacterEatState : MonoBehaviour, IState {
     var consumed = cachedWool.Consume(actualWoolCountPerPlay);
     if ( consumed > 0 ) {
       var basketMetadata = (BasketMetadata) NyankoCageItems.Baskets(settings)[NyankoCageItems.Basket(cageItemsData).current];
-      var acquired = Mathf.RoundToInt(10 * basketMetadata.expRate) * consumed;
+      var acquired = basketMetadata.expPerWool * consumed;
       bool evolutionRequired;
       character.levelManager.AddExp(acquired, out evolutionRequired);
       if ( evolutionRequired ){

@@ -62,7 +62,7 @@ public class CharacterGoSwingState : MonoBehaviour, IState
     Vector3 NearestJumpPoint()
     {
         // Squared distances give the same order as true distances without a square root.
-        var sortKeys = System.Array.ConvertAll<Vector3, float>(_jumpPoints, point => (character.transform.position - point).sqrMagnitude);
+        var sortKeys = System.Array.ConvertAll(_jumpPoints, point => (character.transform.position - point).sqrMagnitude);
 
         // Sorting a clone keeps _jumpPoints in its name order, so _jumpPoints[0] stays the floor-0
         // point.
