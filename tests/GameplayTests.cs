@@ -7,9 +7,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job of the first commit, through the scene as the start builds it.
+/// One test for each thing the game does, through the scene as the start builds it.
 /// </summary>
-public class JobTests : GameTest
+public class GameplayTests : GameTest
 {
     [Fact]
     public void BootLoadsTheShippedDataOntoHomeWithTheCatAI()
