@@ -165,12 +165,12 @@ public class Basket : MonoBehaviour {
 
     if ( pressed ) {
       character.ai.stateManager.ChangeState("GoBasket");
-      var eff = (GameObject) Instantiate(Resources.Load("Touch Effect"));
-      eff.transform.parent = UIRoot.list[0].transform;
-      eff.transform.position = transform.position;
+      var effect = (GameObject) Instantiate(Resources.Load("Touch Effect"));
+      effect.transform.parent = UIRoot.list[0].transform;
+      effect.transform.position = transform.position;
       // The effect is destroyed when its sound clip ends, so the prefab must have an AudioSource
       // with a clip.
-      Destroy(eff, eff.audio.clip.length);
+      Destroy(effect, effect.audio.clip.length);
     }
   }
 

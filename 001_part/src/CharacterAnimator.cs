@@ -41,18 +41,18 @@ public class CharacterAnimator : MonoBehaviour {
         spriteAnimator.SetEventHandler(delegate(object sender, AnimationEventArgs e) {
             // The sound is played only on the doubled pass of frame 1, not every loop.
             if (animType == "Swing" && e.Index == 1 && e.IsDouble) {
-                GameObject obj = (GameObject)Instantiate(Resources.Load("SE/Swing Sound", typeof(GameObject)));
+                GameObject sound = (GameObject)Instantiate(Resources.Load("SE/Swing Sound", typeof(GameObject)));
                 // Each sound object is destroyed once its clip length has passed.
-                Destroy(obj, obj.audio.clip.length);
+                Destroy(sound, sound.audio.clip.length);
             }
             if (animType == "Eat") {
                 if (e.Index == 1) {
-                    GameObject obj = (GameObject)Instantiate(Resources.Load("SE/Eat1 Sound", typeof(GameObject)));
-                    Destroy(obj, obj.audio.clip.length);
+                    GameObject sound = (GameObject)Instantiate(Resources.Load("SE/Eat1 Sound", typeof(GameObject)));
+                    Destroy(sound, sound.audio.clip.length);
                 }
                 if (e.Index == 3) {
-                    GameObject obj = (GameObject)Instantiate(Resources.Load("SE/Eat2 Sound", typeof(GameObject)));
-                    Destroy(obj, obj.audio.clip.length);
+                    GameObject sound = (GameObject)Instantiate(Resources.Load("SE/Eat2 Sound", typeof(GameObject)));
+                    Destroy(sound, sound.audio.clip.length);
                 }
             }
         });
